@@ -1,0 +1,33 @@
+using System;
+using System.Linq;
+using System.Xml.Linq;
+using Jalrerel.PluginSDK.DataModel;
+using Xunit;
+
+namespace Jalrerel.SysInfo.Tests
+{
+    public class PluginTests
+    {
+        [Fact]
+        public void LoadPutsTheSimpleSystemInfoIntoTheBaselineAndSavesIt()
+        {
+            PlainHost host = TestMachine.LoadPlugin();
+            Baseline bl = host.CurrentBaseline;
+
+            Assert.Equal(new[] { "Processor-Identification", "Total-Phys-Memory", "Disk-Info", "Product", "OS" }, bl.SystemInfo.Select(i => i.Header));
+            Assert.All(bl.SystemInfo, i => Assert.Equal("Simple System Info|Processor", i.Topic + "|" + i.Category));
+            Assert.Equal(new[] { 0, 1, 2, 3, 4 }, bl.SystemInfo.Select(i => i.Priority));
+            string cores = Environment.ProcessorCount > 1 ? "\r" + Environment.ProcessorCount + " Cores\r" : "";
+            Assert.Equal("Intel(R) Xeon(R) CPU E5-2680 v4 " + cores + " 2401 MHz", bl.SystemInfo[0].Value);
+            Assert.True(bl.TotalPhysicalMemory > 0);
+            Assert.Matches(@"^[\d.]+ GB$", bl.SystemInfo[1].Value);
+            Assert.Equal("WDC WD10EZEX-08WN4A0\r\n931.51 GB", bl.SystemInfo[2].Value);
+            Assert.Equal("N/A", bl.SystemInfo[3].Value);
+            Assert.EndsWith("\r\n64Bit", bl.SystemInfo[4].Value);
+            Assert.Equal(5, bl.SystemInfoDictionary.Count);
+            Assert.Contains(host.Log, l => l.StartsWith("BaselineElapsed: "));
+            Assert.Contains(host.Log, l => l.StartsWith("SaveElapsed: "));
+            Assert.Equal(5, XDocument.Load(host.BaselineFile).Root.Elements("SystemInfoItem").Count());
+        }
+    }
+}
