@@ -29,5 +29,31 @@ namespace Jalrerel.SysInfo.Tests
             Assert.Contains(host.Log, l => l.StartsWith("SaveElapsed: "));
             Assert.Equal(5, XDocument.Load(host.BaselineFile).Root.Elements("SystemInfoItem").Count());
         }
+
+        [Fact]
+        public void TheExtendedRequestLoadsEachAutogenClassIntoTheBaselineOnce()
+        {
+            PlainHost host = TestMachine.LoadPlugin();
+            Baseline bl = host.CurrentBaseline;
+            host.RequestExtendedSysInfo();
+
+            SystemInfoItem[] cpu = bl.SystemInfo.Where(i => i.Category == "CPU").ToArray();
+            Assert.Equal(new[] { "Device ID", "Name", "Current Clock Speed" }, cpu.Select(i => i.Header));
+            Assert.Equal(new[] { "CPU0", "Intel(R) Xeon(R) CPU E5-2680 v4 @ 2.40GHz", "2401" }, cpu.Select(i => i.Value));
+            Assert.Equal(new[] { 0, 1, 2 }, cpu.Select(i => i.Priority));
+            Assert.All(cpu, i => Assert.Equal("", i.Topic));
+            Assert.Equal("The Current Clock Speed property specifies the current speed (in MHz) of this processor.",
+                bl.SystemInfoDictionary[SystemInfoDictionary.BuildKey("", "CPU", "Current Clock Speed")]);
+            Assert.Equal(new[] { "0 C:", "1 D:" }, bl.SystemInfo.Where(i => i.Category == "Logical Disk").Select(i => i.Instance + " " + i.Value));
+            Assert.Contains(host.Log, l => l.StartsWith("CPU: "));
+            Assert.Contains(host.Log, l => l.StartsWith("Win32_DefragAnalysis: Exception when loading instances"));
+            Assert.DoesNotContain(bl.SystemInfo, i => i.Category == "Defrag Analysis");
+            Assert.True(host.IsExtendedSysInfoReady);
+            Assert.Equal(bl.SystemInfo.Count, XDocument.Load(host.BaselineFile).Root.Elements("SystemInfoItem").Count());
+
+            int count = bl.SystemInfo.Count;
+            host.RequestExtendedSysInfo();
+            Assert.Equal(count, bl.SystemInfo.Count);
+        }
     }
 }
