@@ -155,10 +155,10 @@ namespace Jalrerel.SysInfo.WMI
 		{
 			get
 			{
-				if(GetPropertyValue(this._keyProperty).Length > 0)
-					return GetPropertyValue(this._keyProperty);
-				else if(GetPropertyValue(WMI.FindKeyProperty(this._mc)).Length > 0)
-					return GetPropertyValue(WMI.FindKeyProperty(this._mc));
+				if(GetPropertyValue(FormatString(this._keyProperty)).Length > 0)
+					return GetPropertyValue(FormatString(this._keyProperty));
+				else if(GetPropertyValue(FormatString(WMI.FindKeyProperty(this._mc))).Length > 0)
+					return GetPropertyValue(FormatString(WMI.FindKeyProperty(this._mc)));
 				else
 					return "[Unknown]";
 			}
