@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Jalrerel.PluginSDK.DataModel;
@@ -28,6 +29,27 @@ namespace Jalrerel.SysInfo.Tests
             Assert.Contains(host.Log, l => l.StartsWith("BaselineElapsed: "));
             Assert.Contains(host.Log, l => l.StartsWith("SaveElapsed: "));
             Assert.Equal(5, XDocument.Load(host.BaselineFile).Root.Elements("SystemInfoItem").Count());
+        }
+
+        // In a domain of its own, as the plug-in and the WMI stand-in keep what they read for the life of a domain.
+        [Fact]
+        public void LoadShowsTheSizeOfADiskThatReportsNoneAsNotAvailable()
+        {
+            string repository = Path.GetTempFileName();
+            File.WriteAllText(repository, "<repository><class name='Win32_Processor'/><class name='Win32_VideoController'/><class name='Win32_DiskDrive'>"
+                + "<property name='Caption' type='String'/><property name='Size' type='UInt64'/><instance><value name='Caption'>Card reader</value></instance></class></repository>");
+            AppDomain domain = AppDomain.CreateDomain("card reader", null, AppDomain.CurrentDomain.SetupInformation);
+            domain.SetData("repository", repository);
+            domain.DoCallBack(LoadOnRepository);
+
+            Assert.Equal("Card reader\r\nN/A", domain.GetData("Disk-Info"));
+            AppDomain.Unload(domain);
+        }
+
+        private static void LoadOnRepository()
+        {
+            PlainHost host = TestMachine.LoadPlugin((string)AppDomain.CurrentDomain.GetData("repository"));
+            AppDomain.CurrentDomain.SetData("Disk-Info", host.CurrentBaseline.SystemInfo[2].Value);
         }
 
         [Fact]

@@ -27,7 +27,7 @@ namespace Jalrerel.SysInfo.Tests
             {
                 "Device ID", "Current Clock Speed", "Caption", "Primary", "Power Management Supported", "Last Boot Up Time", "Drive",
                 "Codes", "Modes", "Total Bytes", "Cache Size", "Memory Size", "Uptime", "Load Percentage", "Availability", "Level",
-                "Access", "Mode", "Small Size", "Medium Size", "Large Size"
+                "Access", "Mode", "Small Size", "Medium Size", "Large Size", "Total Sectors"
             }, display.Properties);
             Assert.Equal("Unknown device", display.GetPropertyValue("Device ID"));
             Assert.Equal("The Device ID property identifies the display; Yes or No.", display.GetPropertyDescription("Device ID"));
@@ -62,6 +62,7 @@ namespace Jalrerel.SysInfo.Tests
             Assert.Equal("20 KB", display.GetPropertyValue("Small Size"));
             Assert.Equal("32 MB", display.GetPropertyValue("Medium Size"));
             Assert.Equal("32 GB", display.GetPropertyValue("Large Size"));
+            Assert.Equal("1953520065", display.GetPropertyValue("Total Sectors"));
         }
 
         [Fact]
@@ -78,6 +79,7 @@ namespace Jalrerel.SysInfo.Tests
         [Fact]
         public void FindKeyPropertyNamesTheKeyElseName()
         {
+            TestMachine.LoadPlugin();
             Assert.Equal("DeviceID", WMI.WMI.FindKeyProperty(new ManagementClass("Test_Display")));
             Assert.Equal("Tag", WMI.WMI.FindKeyProperty(new ManagementClass("Test_Tagged")));
             Assert.Equal("Name", WMI.WMI.FindKeyProperty(new ManagementClass("Test_KeyString")));

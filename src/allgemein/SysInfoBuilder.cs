@@ -177,7 +177,7 @@ namespace Jalrerel.SysInfo
             #region  DISKINFO
             string PATH = Wmi_Fluo("Win32_DiskDrive", "Caption");
             string SIZE;
-            SIZE = NETXPF.Library.Format.FormatSize(long.Parse(Wmi_Fluo("Win32_DiskDrive", "Size")), 2);
+            SIZE = long.TryParse(Wmi_Fluo("Win32_DiskDrive", "Size"), out long size) ? NETXPF.Library.Format.FormatSize(size, 2) : "N/A";
 
             string di = PATH + "\r\n" + SIZE;
             bl.SystemInfo.Add(BuildItem(di, "Simple System Info", "Processor", "Disk-Info", 2));

@@ -70,7 +70,7 @@ namespace Jalrerel.SysInfo.WMI
 				&& QualifierDataContainsName(mc.Properties[propName].Qualifiers, "MappingStrings")
 				&& mc.Properties[propName].Qualifiers["MappingStrings"].Value != null)
 			{
-				string currMappingStrings = mc.Properties[propName].Qualifiers["MappingStrings"].Value.ToString();
+				string currMappingStrings = string.Join(", ", (string[])mc.Properties[propName].Qualifiers["MappingStrings"].Value);
 				if(currMappingStrings.Equals("WMI:"))
 				{
 					double val = double.Parse(value.ToString());
@@ -217,10 +217,10 @@ namespace Jalrerel.SysInfo.WMI
 				&& mc.Properties[propName].Qualifiers.Count > 0 
 				&& QualifierDataContainsName(mc.Properties[propName].Qualifiers, "ValueMap") 
 				&& mc.Properties[propName].Qualifiers["ValueMap"].Value != null 
-				&& QualifierDataContainsName(mc.Properties[propName].Qualifiers, "Value") 
-				&& mc.Properties[propName].Qualifiers["Value"].Value != null)
+				&& QualifierDataContainsName(mc.Properties[propName].Qualifiers, "Values") 
+				&& mc.Properties[propName].Qualifiers["Values"].Value != null)
 			{
-				Array values = (Array)mc.Properties[propName].Qualifiers["Value"].Value;
+				Array values = (Array)mc.Properties[propName].Qualifiers["Values"].Value;
 				Array valueMap = (Array)mc.Properties[propName].Qualifiers["ValueMap"].Value;
 				int i = 0;
 				foreach(object o in values)
@@ -238,13 +238,13 @@ namespace Jalrerel.SysInfo.WMI
 				&& PropertyDataContainsName(mc.Properties, propName)
 				&& mc.Properties[propName].Qualifiers != null 
 				&& mc.Properties[propName].Qualifiers.Count > 0 
-				&& QualifierDataContainsName(mc.Properties[propName].Qualifiers, "Value") 
-				&& mc.Properties[propName].Qualifiers["Value"].Value != null 
+				&& QualifierDataContainsName(mc.Properties[propName].Qualifiers, "Values") 
+				&& mc.Properties[propName].Qualifiers["Values"].Value != null 
 				&& QualifierDataContainsName(mc.Properties[propName].Qualifiers, "ValueMap") 
 				&& mc.Properties[propName].Qualifiers["ValueMap"].Value != null)
 			{
 				Array valueKeys = (Array)mc.Properties[propName].Qualifiers["ValueMap"].Value;
-				Array valueNames = (Array)mc.Properties[propName].Qualifiers["Value"].Value;
+				Array valueNames = (Array)mc.Properties[propName].Qualifiers["Values"].Value;
 				int i = 0;
 				foreach(object o in valueKeys)
 				{
@@ -279,11 +279,11 @@ namespace Jalrerel.SysInfo.WMI
 				&& PropertyDataContainsName(mc.Properties, propName)
 				&& mc.Properties[propName].Qualifiers != null 
 				&& mc.Properties[propName].Qualifiers.Count > 0 
-				&& QualifierDataContainsName(mc.Properties[propName].Qualifiers, "Value") 
-				&& mc.Properties[propName].Qualifiers["Value"].Value != null)
+				&& QualifierDataContainsName(mc.Properties[propName].Qualifiers, "Values") 
+				&& mc.Properties[propName].Qualifiers["Values"].Value != null)
 			{
 				string rString = string.Empty;
-				Array values = (Array)mc.Properties[propName].Qualifiers["Value"].Value;
+				Array values = (Array)mc.Properties[propName].Qualifiers["Values"].Value;
 				for(int i=0;i<values.Length;i++)
 				{
 					if(int.Parse(value.ToString()) == Math.Pow(2, i))
@@ -304,7 +304,9 @@ namespace Jalrerel.SysInfo.WMI
 
 
 			double bytes = 0;
-			if(double.TryParse(value.ToString(), out bytes))
+			if(double.TryParse(value.ToString(), out bytes)
+				&& QualifierDataContainsName(mc.Properties[propName].Qualifiers, "Units")
+				&& mc.Properties[propName].Qualifiers["Units"].Value.ToString().ToLower().Equals("bytes"))
 			{
 				if(bytes < Math.Pow(2,24) && bytes >= Math.Pow(2,14))
 				{
