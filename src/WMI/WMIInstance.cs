@@ -80,15 +80,15 @@ namespace Jalrerel.SysInfo.WMI
 			_propertiesCollection = new StringCollection();
 			_propertiesValueCollection = new StringCollection();
 			_propertiesDescriptionCollection = new StringCollection();
-			string[] spfields = new string[] {"__GENUS", "__CLASS", "__SUPERCLASS", "__DYNASTY", "__RELPATH", "__PROPERTY_COUNT", "__DERIVATION", "__SERVER", "__NAMESPACE", "__PATH", "SerialNumberType", "SpecialDeviceID", "SerialNumberSubType", "SystemSpecialization", "SerialNumberKeyEncryption", "OtherNetworkServices"};
-			List<string> spFli = new List<string>(spfields);
+			string[] skippedFields = new string[] {"__GENUS", "__CLASS", "__SUPERCLASS", "__DYNASTY", "__RELPATH", "__PROPERTY_COUNT", "__DERIVATION", "__SERVER", "__NAMESPACE", "__PATH", "SerialNumberType", "SpecialDeviceID", "SerialNumberSubType", "SystemSpecialization", "SerialNumberKeyEncryption", "OtherNetworkServices"};
+			List<string> skippedFieldList = new List<string>(skippedFields);
 			foreach(PropertyData pd in _mo.Properties)
 			{
 				if(!pd.Name.Contains("SNMP") 
 					&& !pd.Name.Equals("SerialNumberLink")
 					&& !pd.Name.Contains("Install") 
 					&& !pd.Name.Equals("InstallDate") 
-					&& !spFli.Contains(pd.Name)
+					&& !skippedFieldList.Contains(pd.Name)
 					&& pd.Value != null)
 				{
 					string pValue = WMI.GetPropertyValue(_mc, pd);

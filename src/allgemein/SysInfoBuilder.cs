@@ -42,7 +42,7 @@ namespace Jalrerel.SysInfo
         {
             sysinfo.LoadInstances();
 
-            int coreup = 0;
+            int instanceIndex = 0;
 
             foreach (ISysInfoInstance iinstance in sysinfo.Instances)
             {
@@ -51,7 +51,7 @@ namespace Jalrerel.SysInfo
                 {
                     lock (bl.SystemInfo)
                     {
-                        bl.SystemInfo.Add(BuildItem(iinstance.GetPropertyValue(prop), sysinfo.Category, sysinfo.DisplayName, prop, prio, coreup));
+                        bl.SystemInfo.Add(BuildItem(iinstance.GetPropertyValue(prop), sysinfo.Category, sysinfo.DisplayName, prop, prio, instanceIndex));
                     }
 
                     lock (bl.SystemInfoDictionary)
@@ -66,7 +66,7 @@ namespace Jalrerel.SysInfo
                     prio++;
                 }
 
-                coreup++;
+                instanceIndex++;
             }
         }
 
@@ -93,7 +93,7 @@ namespace Jalrerel.SysInfo
             }
         }
 
-        private static string Wmi_Fluo(string scope, string propertyname)
+        private static string Wmi_Select(string scope, string propertyname)
         {
             string key = scope + "wmiSelect" + propertyname;
             if (WMIDictionary.ContainsKey(key))
@@ -150,12 +150,12 @@ namespace Jalrerel.SysInfo
             if (bl.SystemInfoDictionary == null) bl.SystemInfoDictionary = new SystemInfoDictionary();
             bl.SystemInfoDictionary.Clear();
 
-            Microsoft.VisualBasic.Devices.Computer cpuinfo = new Microsoft.VisualBasic.Devices.Computer();
+            Microsoft.VisualBasic.Devices.Computer computer = new Microsoft.VisualBasic.Devices.Computer();
 
 
 
             //Processor
-            string proc = Wmi_Fluo("Win32_Processor", "Name").Replace("  ", String.Empty);
+            string proc = Wmi_Select("Win32_Processor", "Name").Replace("  ", String.Empty);
             if (proc.Contains("@"))
             {
                 proc = proc.Remove(proc.IndexOf('@'));
@@ -166,30 +166,30 @@ namespace Jalrerel.SysInfo
                 proc = proc + Environment.ProcessorCount.ToString();
                 proc = proc + " Cores\r";
             }
-            proc = proc + " " + Wmi_Fluo("Win32_Processor", "CurrentClockSpeed") + " MHz";
+            proc = proc + " " + Wmi_Select("Win32_Processor", "CurrentClockSpeed") + " MHz";
             bl.SystemInfo.Add(BuildItem(proc, "Simple System Info", "Processor", "Processor-Identification", 0));
             bl.SystemInfoDictionary.Add(SystemInfoDictionary.BuildKey("Simple System Info", "Processor", "Processor-Identification"), "Anzahl und Typ der verwendeten Hauptprozessoren. Es werden alle installierten Rechenkerne explizit aufgeführt.");
             #region Get Memory size
-            bl.TotalPhysicalMemory = (long)cpuinfo.Info.TotalPhysicalMemory;
+            bl.TotalPhysicalMemory = (long)computer.Info.TotalPhysicalMemory;
             bl.SystemInfo.Add(BuildItem(NETXPF.Library.Format.FormatSize(bl.TotalPhysicalMemory, 3), "Simple System Info", "Processor", "Total-Phys-Memory", 1));
             bl.SystemInfoDictionary.Add(SystemInfoDictionary.BuildKey("Simple System Info", "Processor", "Total-Phys-Memory"), "Der physikalisch in dem System vorhandene Arbeitsspeicherumfang. Informationstechnisch bedingt, fassen LCD64WIN-Versionen, bis einschließlich 4.2 GiB (GibiByte) auf.");
             #endregion
             #region  DISKINFO
-            string PATH = Wmi_Fluo("Win32_DiskDrive", "Caption");
+            string PATH = Wmi_Select("Win32_DiskDrive", "Caption");
             string SIZE;
-            SIZE = long.TryParse(Wmi_Fluo("Win32_DiskDrive", "Size"), out long size) ? NETXPF.Library.Format.FormatSize(size, 2) : "N/A";
+            SIZE = long.TryParse(Wmi_Select("Win32_DiskDrive", "Size"), out long size) ? NETXPF.Library.Format.FormatSize(size, 2) : "N/A";
 
             string di = PATH + "\r\n" + SIZE;
             bl.SystemInfo.Add(BuildItem(di, "Simple System Info", "Processor", "Disk-Info", 2));
             bl.SystemInfoDictionary.Add(SystemInfoDictionary.BuildKey("Simple System Info", "Processor", "Disk-Info"), "");
             #endregion
             #region GRAPHICS
-            bl.SystemInfo.Add(BuildItem(Wmi_Fluo("Win32_VideoController", "Caption"), "Simple System Info", "Processor", "Product", 3));
+            bl.SystemInfo.Add(BuildItem(Wmi_Select("Win32_VideoController", "Caption"), "Simple System Info", "Processor", "Product", 3));
             bl.SystemInfoDictionary.Add(SystemInfoDictionary.BuildKey("Simple System Info", "Processor", "Product"), "");
             #endregion
             #region OS
 
-            bl.SystemInfo.Add(BuildItem(cpuinfo.Info.OSFullName + "\r\n" + ((IntPtr.Size > 4) ? "64Bit" : "32Bit"), "Simple System Info", "Processor", "OS", 4));
+            bl.SystemInfo.Add(BuildItem(computer.Info.OSFullName + "\r\n" + ((IntPtr.Size > 4) ? "64Bit" : "32Bit"), "Simple System Info", "Processor", "OS", 4));
             bl.SystemInfoDictionary.Add(SystemInfoDictionary.BuildKey("Simple System Info", "Processor", "OS"), "OS 32 oder 64 Bit");
 
             #endregion
