@@ -23,12 +23,10 @@ namespace Jalrerel.SysInfo.WMI
 						{
                             if (mc.Properties != null && mc.Properties.Count > 0 && mc.Properties["DeviceID"] != null)
 							{
-                                mc.Properties["DeviceID"].ToString();
 								return "DeviceID";
 							}
                             if (mc.Properties != null && mc.Properties.Count > 0 && mc.Properties["Name"] != null)
 							{
-                                mc.Properties["Name"].ToString();
 								return "Name";
 							}
 						}

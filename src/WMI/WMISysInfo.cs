@@ -53,14 +53,13 @@ namespace Jalrerel.SysInfo.WMI
 			{
 				try
 				{
-					string path = _className;
 					ManagementNamedValueCollection context = new ManagementNamedValueCollection();
 					context.Add("__GET_EXTENSIONS", false);
 					context.Add("__PATH", true);
 					context.Add("__GET_EXT_KEYS", false);
 					context.Add("__CLASS", true);
 					ObjectGetOptions getOptions = new ObjectGetOptions(context, new TimeSpan(0, 0, 0, 30), true);  // TimeOut after 30 seconds
-					_mc = new ManagementClass(path, getOptions);
+					_mc = new ManagementClass(_className, getOptions);
 					this._description = _mc.Qualifiers["Description"].Value.ToString().Replace("System.String[]", string.Empty);
 					_mc.Dispose();
 				}
@@ -118,7 +117,6 @@ namespace Jalrerel.SysInfo.WMI
 						instances.GetEnumerator().Reset();
 						foreach(ManagementObject mo in instances)
 						{
-							ManagementObject mo2 = mo;
 							break;
 						}
 					}

@@ -176,8 +176,7 @@ namespace Jalrerel.SysInfo
             #endregion
             #region  DISKINFO
             string PATH = Wmi_Select("Win32_DiskDrive", "Caption");
-            string SIZE;
-            SIZE = long.TryParse(Wmi_Select("Win32_DiskDrive", "Size"), out long size) ? NETXPF.Library.Format.FormatSize(size, 2) : "N/A";
+            string SIZE = long.TryParse(Wmi_Select("Win32_DiskDrive", "Size"), out long size) ? NETXPF.Library.Format.FormatSize(size, 2) : "N/A";
 
             string di = PATH + "\r\n" + SIZE;
             bl.SystemInfo.Add(BuildItem(di, "Simple System Info", "Processor", "Disk-Info", 2));
